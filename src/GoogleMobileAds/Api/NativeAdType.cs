@@ -1,0 +1,7 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// The native ad type.
+    /// </summary>
+    public enum NativeAdType { CustomTemplate }
+}
