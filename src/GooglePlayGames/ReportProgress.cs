@@ -1,6 +1,4 @@
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.BasicApi.Multiplayer;
-using GooglePlayGames.OurUtils;
 using System;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
