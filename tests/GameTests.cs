@@ -125,6 +125,7 @@ public class GameTests
         var best = TextOf("MainMenu/GameOver/BestScoreText");
         Controller().Diamonds = 25;
         Tap("MainMenu/GameOver/LikeButton");
+        Assert.False(Shown("MainMenu/GameOver/LikeButton"));
         Tap(Buttons + "CarsButton");
         Tap(CarPanel + "BuyButton");
         Tap(CarPanel + "SelectButton");
