@@ -12,13 +12,7 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
-        public static void Destroy(Object obj)
-        {
-            if (obj is GameObject gameObject)
-                gameObject.Remove();
-            else if (obj is Component component)
-                component.gameObject.components.Remove(component);
-        }
+        public static void Destroy(Object obj) => (obj as GameObject)?.Remove();
 
         // The stand-in never loads another scene, so every object already lives on.
         public static void DontDestroyOnLoad(Object target) { }
@@ -128,7 +122,7 @@ namespace UnityEngine
             set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
         }
 
-        public Transform parent { get => parentTransform; set => SetParent(value); }
+        public Transform parent => parentTransform;
         public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
