@@ -7,7 +7,7 @@ public static class ArrayExtension
         int len = array.Length;
         for (int i = 0; i < len; i++)
         {
-            int swapIndex = i + (int) (UnityEngine.Random.value * (len - i));
+            int swapIndex = UnityEngine.Random.Range(i, len);
             T temp = array[swapIndex];
             array[swapIndex] = array[i];
             array[i] = temp;

@@ -306,6 +306,10 @@ public class GameTests
         shuffled.Shuffle();
         Assert.NotEqual(numbers, shuffled);
         Assert.Equal(numbers, shuffled.OrderBy(n => n));
+        // With this seed the 16th random value is exactly 1.
+        UnityEngine.Random.InitState(801560);
+        shuffled.Shuffle();
+        Assert.Equal(numbers, shuffled.OrderBy(n => n));
     }
 
     [Fact]

@@ -57,9 +57,9 @@ namespace UnityEngine
         private static System.Random generator = new System.Random();
 
         /// <summary>
-        /// From 0 up to, not including, 1.
+        /// From 0 up to and including 1, in steps of 1/2^24.
         /// </summary>
-        public static float value => generator.NextSingle();
+        public static float value => generator.Next(0x1000001) / (float)0x1000000;
 
         /// <summary>
         /// From min up to, not including, max; min itself when the range is empty.
