@@ -24,7 +24,8 @@ while ((line = Console.ReadLine()) != null)
     Console.WriteLine("> " + line);
     if (words[0] == "wait")
     {
-        for (float time = 0; time < float.Parse(words[1], CultureInfo.InvariantCulture); time += FrameTime)
+        var seconds = float.Parse(words[1], CultureInfo.InvariantCulture);
+        for (float time = 0; time < seconds; time += FrameTime)
             Engine.Frame(FrameTime);
     }
     else if (words[0] == "tap")
