@@ -18,6 +18,6 @@ public static class ArrayExtension
     {
         // The int overload excludes the maximum, so the index spans 0..Length-1. An empty array
         // throws.
-        return array[UnityEngine.Random.Range(-0, array.Length)];
+        return array[UnityEngine.Random.Range(0, array.Length)];
     }
 }
