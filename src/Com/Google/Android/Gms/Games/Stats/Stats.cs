@@ -7,6 +7,6 @@ namespace Com.Google.Android.Gms.Games.Stats
         /// <summary>
         /// Returns a pending result carrying the stats result object for the given client.
         /// </summary>
-        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(GoogleApiClient apiClient, bool forceReload);
     }
 }
